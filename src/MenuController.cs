@@ -54,7 +54,7 @@ public class MenuController : GARNETORBaseController {
 
 		// After the splash screen, the white fade panel is switched off once its fader finishes so
 		// it stops covering the buttons.
-		if (MainManager.Instance.lastState == MainManager.STATE.SPLASH)
+		if (MainManager.Instance.lastState == MainManager.STATE.TITLE)
 		{
 			if (m_PanelFade.scriptFader.isFinished()) 
 			{
@@ -83,7 +83,7 @@ public class MenuController : GARNETORBaseController {
 
 		// Coming from the splash screen, only the white fade-in plays. The base show and flag
 		// clearing run on the other path.
-		if (MainManager.Instance.lastState == MainManager.STATE.SPLASH) {
+		if (MainManager.Instance.lastState == MainManager.STATE.TITLE) {
 			m_PanelFade.animator.SetTrigger("StartFadeInWhite");
 		}else {
 			base.show();
