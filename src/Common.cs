@@ -190,7 +190,7 @@ public class Common : MonoBehaviour {
 		return class1;
 	}
 	/// <summary>
-	/// The same rule applies to combo: 25 returns 9, and anything below 2 returns 19.
+	/// The same rule applies to combo: 25 returns 8, and anything below 2 returns 19.
 	/// </summary>
 	public int getClass2(int combo) {
 		Debug.Log("combo=" + combo);
