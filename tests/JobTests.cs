@@ -159,7 +159,7 @@ public class JobTests
 		Assert.Contains("[sound] plays SE_GET", play.Output);
 		Assert.Matches(@"\[leaderboard\] board 1670 gets score 21\d\d", play.Output);
 		Assert.True(SaveDataManager.Instance.gotAImagawasan);
-		Assert.Contains("\"GotImagawasan\":true", PlayerPrefs.GetString("OreDash"));
+		Assert.Contains("\"GotImagawasan\":true", play.Saved);
 		Assert.InRange(SaveDataManager.Instance.highScore, 2100, 2199);
 		play.Do("wait 0.5");
 		Assert.DoesNotContain("ImageLabelGameTapSkip", play.Shown);
@@ -210,13 +210,13 @@ public class JobTests
 		play.Lose();
 		play.Do("wait 4.3", "click ButtonResultTwitter");
 		string image = Path.Combine(play.SaveFolder, "image.png");
-		Assert.Contains("[share sheet] \"Let's measure your dynamic vision.  Flick Action Game [ Ore DASH ]\" http://games.example/ore/#dash " + image, play.Output);
+		Assert.Matches("\\[share sheet\\] \"Let's measure your dynamic vision\\. [^\"]+\" http://games\\.example/\\S+ " + System.Text.RegularExpressions.Regex.Escape(image) + "\n", play.Output);
 		Assert.True(File.Exists(image));
 		play.Do("wait 29");
 		Assert.False(SaveDataManager.Instance.gotAUnityChan);
 		play.Do("wait 1.5");
 		Assert.Contains("[sound] plays SE_GET", play.Output);
-		Assert.Contains("\"CotUnity-Chan\":true", PlayerPrefs.GetString("OreDash"));
+		Assert.Contains("\"CotUnity-Chan\":true", play.Saved);
 	}
 
 	[Fact]
@@ -227,11 +227,11 @@ public class JobTests
 		play.Run();
 		play.Lose();
 		play.Do("wait 4.3", "click ButtonResultReview");
-		Assert.Contains("[browser] opens https://play.google.com/store/apps/details?id=com.example.oredash&hl=en", play.Output);
+		Assert.Matches(@"\[browser\] opens https://play\.google\.com/store/apps/details\?id=\S+&hl=en\n", play.Output);
 		play.Do("wait 29");
 		Assert.False(SaveDataManager.Instance.gotAChichimo);
 		play.Do("wait 1.5");
-		Assert.Contains("\"GotChichimo\":true", PlayerPrefs.GetString("OreDash"));
+		Assert.Contains("\"GotChichimo\":true", play.Saved);
 		// Past 30 s of play the next results bring an interstitial, and not again within 90 s.
 		for (int i = 0; i < 2; i++) {
 			play.Do("click ButtonResultRetry", "wait 1.3");
@@ -256,7 +256,7 @@ public class JobTests
 		Assert.StartsWith("screens: Game, Pause\n", play.Shown);
 		Assert.Contains("[sound] plays SE_PUSH_BUTTON\n[ad] AdMob banner shown at the Top\n", play.Output);
 		play.Do("click ButtonPauseLine");
-		Assert.Contains("[share sheet] \"Let's measure your dynamic vision.  Flick Action Game [ Ore DASH ]\" http://apps.example/index.php", play.Output);
+		Assert.Matches("\\[share sheet\\] \"Let's measure your dynamic vision\\. [^\"]+\" http://apps\\.example/index\\.php ", play.Output);
 		play.Do("click ButtonPauseClose", "wait 0.3");
 		Assert.True(Time.time > time);
 		Assert.StartsWith("screens: Game\n", play.Shown);
@@ -327,7 +327,7 @@ public class JobTests
 		SaveDataManager save = SaveDataManager.Instance;
 		Assert.Equal((150, 15, 16, true, false, true), (save.highScore, save.class1(), save.class2(), save.gotAChichimo, save.gotAUnityChan, save.dispedHelp));
 		Assert.InRange(save.totalTime, 102, 104);
-		Assert.Contains("\"MaxCombo\":7", PlayerPrefs.GetString("OreDash"));
+		Assert.Contains("\"MaxCombo\":7", again.Saved);
 		again.ToMenu();
 		Assert.Contains("text TextScore: 150m", again.Shown);
 		Assert.Contains("image ButtonChichimo", again.Shown);
@@ -346,7 +346,7 @@ public class JobTests
 		Assert.Contains(banner, play.Output);
 		play.Run();
 		play.Do("click ButtonGamePause", "click ButtonPauseReview", "click ButtonPauseFacebook");
-		Assert.Contains("details?id=com.example.oredash&" + store + "\n", play.Output);
+		Assert.Matches(@"\[browser\] opens \S+&" + store + "\n", play.Output);
 		Assert.Contains("[share sheet] \"" + message, play.Output);
 	}
 

@@ -31,6 +31,11 @@ public sealed class Play : IDisposable
 
 	public string Shown { get { return Session.Look(); } }
 
+	// The save as the preferences file holds it.
+	public string Saved {
+		get { return System.Text.Json.JsonSerializer.Deserialize<System.Collections.Generic.Dictionary<string, string>>(File.ReadAllText(Path.Combine(SaveFolder, "PlayerPrefs.json"))).Values.Single(); }
+	}
+
 	public void Do(params string[] lines)
 	{
 		foreach (string line in lines) {

@@ -79,7 +79,7 @@ public class RuleTests
 		Assert.False(save.updateScore(100, 3, 12, 8));
 		Assert.False(save.updateScore(90, 9, 11, 9));
 		save.save();
-		Assert.Contains("\"ScoreList\":100,\"MaxCombo\":9,\"Class1\":10,\"Class2\":8}", PlayerPrefs.GetString("OreDash"));
+		Assert.Contains("\"ScoreList\":100,\"MaxCombo\":9,\"Class1\":10,\"Class2\":8}", play.Saved);
 		Assert.Contains("[leaderboard] board 1670 gets score 100\n", play.Output);
 	}
 
