@@ -184,10 +184,7 @@ public class JobTests
 	public void Results_OfferRetryMenuAndRankingsUnderABanner()
 	{
 		using Play play = new Play();
-		play.ToMenu();
-		play.Run();
-		play.Lose();
-		play.Do("wait 4.3");
+		play.ToResults();
 		Assert.StartsWith("screens: Result, ResultRecord\ntext TextResultORDScore: ", play.Shown);
 		Assert.Contains("[ad] AdMob banner shown at the Bottom\n[sound] plays SE_GAMEOVER\n", play.Output);
 		play.Do("click ButtonResultRank");
@@ -205,10 +202,8 @@ public class JobTests
 	public void Share_OpensTheShareSheetAndUnlocksUnityChanThirtySecondsLater()
 	{
 		using Play play = new Play();
-		play.ToMenu();
-		play.Run();
-		play.Lose();
-		play.Do("wait 4.3", "click ButtonResultTwitter");
+		play.ToResults();
+		play.Do("click ButtonResultTwitter");
 		string image = Path.Combine(play.SaveFolder, "image.png");
 		Assert.Matches("\\[share sheet\\] \"Let's measure your dynamic vision\\. [^\"]+\" http://games\\.example/\\S+ " + System.Text.RegularExpressions.Regex.Escape(image) + "\n", play.Output);
 		Assert.True(File.Exists(image));
@@ -223,10 +218,8 @@ public class JobTests
 	public void Review_OpensTheStorePageAndUnlocksChichimoThirtySecondsLater()
 	{
 		using Play play = new Play();
-		play.ToMenu();
-		play.Run();
-		play.Lose();
-		play.Do("wait 4.3", "click ButtonResultReview");
+		play.ToResults();
+		play.Do("click ButtonResultReview");
 		Assert.Matches(@"\[browser\] opens https://play\.google\.com/store/apps/details\?id=\S+&hl=en\n", play.Output);
 		play.Do("wait 29");
 		Assert.False(SaveDataManager.Instance.gotAChichimo);

@@ -49,6 +49,15 @@ public sealed class Play : IDisposable
 	// From the menu through the 3-2-1-GO countdown.
 	public void Run(string button = "ButtonStart") { Do("click " + button, "wait 1.3"); }
 
+	// A run lost to its first arrow, and its results after the 4 s wait.
+	public void ToResults()
+	{
+		ToMenu();
+		Run();
+		Lose();
+		Do("wait 4.3");
+	}
+
 	// Lets the first arrow pass the centre unflicked: the run ends and its buttons go.
 	public void Lose() { Until(() => GameObject.Find("ButtonGamePause") == null, 12); }
 
