@@ -62,6 +62,7 @@ public static class GameScene
 
 		GameObject title = UI(canvas, "Title");
 		UIs(title, LABEL, "PanelBG", "ImageLogo", "PanelFade");
+		FullScreen(title, "PanelBG");
 		UI(title, "ButtonChichimoHidden", BUTTON);
 		title.AddComponent<TitleController>().SojournTime = 1.5f;
 
@@ -118,6 +119,7 @@ public static class GameScene
 		UIs(pause, LABEL, "ImageLabelPause", "ImageLabelPauseSNS", "ImageLabelPauseReview", "PanelPauseBG");
 		UIs(pause, BUTTON, "ButtonPauseRetry", "ButtonPauseMenu", "ButtonPauseClose", "ButtonPauseFacebook", "ButtonPauseTwitter", "ButtonPauseLine", "ButtonPauseReview");
 		Add(pause, typeof(PauseController), typeof(PauseSpriteSetter));
+		FullScreen(pause, "PanelPauseBG");
 
 		GameObject help = UI(canvas, "Help");
 		UI(help, "ButtonHelpClose", BUTTON);
@@ -125,8 +127,11 @@ public static class GameScene
 		UI(help, "PanelHelpBG", LABEL.Concat(BUTTON.Skip(1)).ToArray());
 		help.AddComponent<HelpController>().Tweener = tweener;
 		help.AddComponent<HelpSpriteSetter>();
+		FullScreen(help, "PanelHelpBG");
 
 		GameObject webView = UI(canvas, "WebView");
+		UI(webView, "PanelWebViewBG", IMAGE);
+		FullScreen(webView, "PanelWebViewBG");
 		UI(webView, "ButtonWebViewClose", BUTTON);
 		webView.AddComponent<WebViewController>();
 
@@ -134,6 +139,8 @@ public static class GameScene
 		foreach (GameObject root in new[] { managers, camera, world, characters, canvas, main }) {
 			root.SetActive(true);
 		}
+		// The title is drawn over every screen. It moves on top only now, so it still wakes first.
+		title.transform.SetAsLastSibling();
 	}
 
 	// The placeholder clips, one for each of Common's BGM_ or SE_ numbers.
@@ -141,6 +148,12 @@ public static class GameScene
 	{
 		return typeof(Common).GetFields().Where(f => f.IsLiteral && f.Name.StartsWith(prefix)).OrderBy(f => (int)f.GetValue(null))
 			.Select(f => AudioClip.Create(f.Name, 1, 1, 44100, false)).ToArray();
+	}
+
+	// A panel the size of the screen: drawn over the screens beneath, it takes their presses.
+	private static void FullScreen(GameObject screen, string panel)
+	{
+		((RectTransform)screen.transform.FindChild(panel)).sizeDelta = new Vector2(Screen.width, Screen.height);
 	}
 
 	private static GameObject Root(string name, params Type[] components)

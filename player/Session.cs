@@ -70,15 +70,15 @@ public class Session
 		}
 	}
 
-	// What the screen shows: the open screens, then each text and image that can be seen.
+	// What the screen shows: the open screens, then each text and image that can be seen, unless covered.
 	public static string Look()
 	{
 		StringBuilder screen = new StringBuilder();
 		screen.AppendLine("screens: " + string.Join(", ", Found<GARNETORBaseController>().Select(c => c.gameObject.name).Distinct()));
-		foreach (Text text in Found<Text>().Where(t => t.color.a > 0)) {
+		foreach (Text text in Found<Text>().Where(t => t.color.a > 0 && !Covered(t))) {
 			screen.AppendLine("text " + text.gameObject.name + ": " + text.text.Replace("\n", " "));
 		}
-		foreach (Image image in Found<Image>().Where(i => i.color.a > 0)) {
+		foreach (Image image in Found<Image>().Where(i => i.color.a > 0 && !Covered(i))) {
 			Vector3 at = image.transform.position;
 			float turn = image.transform.eulerAngles.z;
 			screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "image {0} at ({1:F0}, {2:F0}){3}", image.gameObject.name, at.x, at.y, turn > 0.5f ? string.Format(CultureInfo.InvariantCulture, " turned {0:F0}", turn) : ""));
@@ -88,12 +88,35 @@ public class Session
 
 	private static T[] Found<T>() { return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 
+	// Whether a screen drawn above the part's own (later among the canvas's children) has a
+	// full-screen panel open, which takes the presses and hides what is beneath.
+	private static bool Covered(Component part)
+	{
+		Transform screen = ScreenOf(part.transform);
+		return Found<Image>().Select(i => i.transform).OfType<RectTransform>()
+			.Any(panel => panel.sizeDelta.x >= Screen.width && panel.sizeDelta.y >= Screen.height
+				&& ScreenOf(panel).parent == screen.parent && ScreenOf(panel).GetSiblingIndex() > screen.GetSiblingIndex());
+	}
+
+	// The canvas's child that holds the part.
+	private static Transform ScreenOf(Transform part)
+	{
+		while (part.parent != null && part.parent.parent != null) {
+			part = part.parent;
+		}
+		return part;
+	}
+
 	// A touch on the button as the UI would pass it on.
 	private void Click(string name)
 	{
 		GARNETORButton button = Found<GARNETORButton>().FirstOrDefault(b => b.gameObject.name == name);
 		if (button == null) {
 			Console.WriteLine("no active button named " + name);
+			return;
+		}
+		if (Covered(button)) {
+			Console.WriteLine(name + " is covered by the screen on top");
 			return;
 		}
 		button.OnClick();

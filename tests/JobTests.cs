@@ -16,7 +16,8 @@ public class JobTests
 		using Play play = new Play();
 		Assert.StartsWith("screens: Title, Menu, MenuRecord\n", play.Shown);
 		Assert.Contains("image ImageLogo", play.Shown);
-		play.Do("click ButtonChichimoHidden", "wait 2");
+		play.Do("click ButtonStart", "click ButtonChichimoHidden", "wait 2");
+		Assert.Contains("ButtonStart is covered", play.Output);
 		Assert.Contains("[sound] plays SE_TITLE_CHEE", play.Output);
 		Assert.Contains("Fade Start", play.Output);
 		Assert.StartsWith("screens: Title", play.Shown);
@@ -253,7 +254,7 @@ public class JobTests
 		play.Do("click ButtonPauseClose", "wait 0.3");
 		Assert.True(Time.time > time);
 		Assert.StartsWith("screens: Game\n", play.Shown);
-		play.Do("click ButtonGamePause", "click ButtonPauseRetry", "wait 0.1");
+		play.Do("click ButtonGamePause", "click ButtonPauseRetry", "wait 0.3");
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(Play.Visible("ImageLabelGame3"));
 		play.Do("click ButtonGamePause", "click ButtonPauseMenu", "wait 0.5");
@@ -265,7 +266,7 @@ public class JobTests
 	{
 		using Play play = new Play();
 		play.ToMenu();
-		play.Do("click ButtonHelp", "wait 0.3", "flick right", "wait 0.5");
+		play.Do("click ButtonHelp", "wait 0.3", "click ButtonStart", "flick right", "wait 0.5");
 		Assert.Contains("image ImageHelpP1 at (0, 0)\n", play.Shown);
 		play.Do("flick left", "wait 0.5");
 		Assert.Contains("image ImageHelpP1 at (-853, 0)\nimage ImageHelpP2 at (0, 0)\n", play.Shown);

@@ -244,6 +244,15 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 
+		// The place among the parent's children, which the UI draws in order, the last on top.
+		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
+
+		public void SetAsLastSibling()
+		{
+			m_Parent?.m_Children.Remove(this);
+			m_Parent?.m_Children.Add(this);
+		}
+
 		// A child by name or by path ("Game/TextGameCombo"), inactive children too; null when missing.
 		public Transform FindChild(string path)
 		{
