@@ -29,9 +29,12 @@ public class GARNETORWebviewWrapper : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each call adds a new GameObject, and hide acts only on the most recent one.
+	/// Each call replaces the last call's GameObject with a new one, which hide acts on.
 	/// </summary>
 	public void show(string url){
+		if (webViewObject != null) {
+			Destroy(webViewObject.gameObject);
+		}
 		webViewObject = (new GameObject("WebViewObject")).AddComponent<WebViewObject>();
 		webViewObject.Init(
 			(msg) => {

@@ -86,7 +86,7 @@ public class MNZADManager: MonoBehaviour
 	{
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
 		if (GARNETORCommon.Instance.LOCALIZATION_JAPANESE()) 
 		{
@@ -176,8 +176,9 @@ public class MNZADManager: MonoBehaviour
 		}
 		else
 		{
-			// The previous AdMob interstitial is destroyed only after its AdClosed has fired.
-			if (m_bAdMobIntersticialClosed)
+			// The previous AdMob interstitial is destroyed before a new one replaces it, whether or
+			// not its AdClosed has fired.
+			if (m_InterstitialAdMob != null)
 			{
 				m_InterstitialAdMob.Destroy();
 			}
@@ -188,7 +189,7 @@ public class MNZADManager: MonoBehaviour
 
 			m_InterstitialAdMob.AdClosed += this.HandleAdClosedAdmob;
 
-			// Marks the new object as not yet closed, so the next load won't destroy it early.
+			// Marks the new object as not yet closed.
 			m_bAdMobIntersticialClosed = false;
 		}
 	}

@@ -58,6 +58,7 @@ public class MNZUIParticles : MonoBehaviour
 	{
 		m_bShowing = false;
 		m_bStartFadeIn = false;
+		m_nFadeStartTime = 0;
 		this.gameObject.SetActive(false);
 	}
 	
@@ -73,6 +74,7 @@ public class MNZUIParticles : MonoBehaviour
 	public void hide(){
 		m_bShowing = false;
 		m_bStartFadeIn = false;
+		m_nFadeStartTime = 0;
 	}
 
 	/// <summary>

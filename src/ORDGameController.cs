@@ -462,6 +462,9 @@ public class ORDGameController : GARNETORBaseController
 		
 		m_ImageLabelGameCombo.obj.SetActive(false);
 		m_ImageLabelGameFever.obj.SetActive(false);
+		m_ImageLabelGameIntensiveLine.obj.SetActive(false);
+		CharcterFeverEffect.Stop();
+		FeverEffect.Stop();
 
 		for (int i = 0; i < m_Game.icon.Length; i++) {
 			m_Game.icon[i].TapIcon.obj.SetActive(false);
@@ -478,13 +481,13 @@ public class ORDGameController : GARNETORBaseController
 		m_ImageLabelGameTarget.obj.SetActive(true);
 		m_TextGameSpeed.obj.SetActive(true);
 		
+		_resetPlayer();
+		
 		m_TextGameSpeed.text.text = m_Player.nDispSpeed + "m/s";
 		m_TextGameScore.text.text = 0 + "m";
 		
 		m_Start.nCountDown = 3;
 		m_Start.nCountDownStartTime = Time.time;
-		
-		_resetPlayer();
 		
 		m_PanelGameMeter.rectTransform.localScale = new Vector3(m_Player.nDamege, 1.0f, 1.0f);
 
@@ -678,9 +681,9 @@ public class ORDGameController : GARNETORBaseController
 				}
 
 				if (m_Game.icon[i].nState == TAP_ICON_STATE.MOVING) {
-					// The fade-in time is measured from the newest launched slot, not from icon i,
-					// so older moving icons are past the fade and stay opaque.
-					float flashTime = Time.time - (float)m_Game.icon[nextIconNo].nStartTime;
+					// The fade-in time is measured from icon i's own launch, so only the newest
+					// launched icon fades in and older moving icons are past the fade and stay opaque.
+					float flashTime = Time.time - (float)m_Game.icon[i].nStartTime;
 					if (flashTime < BUTTONS_FADE_TIME) {
 						// Alpha climbs 5 per second, so full opacity is reached after 0.2 s.
 						changeImageAlpha(m_Game.icon[i].TapIcon, flashTime * 5.0f);

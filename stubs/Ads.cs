@@ -1,5 +1,5 @@
 // Stand-ins for the two ad plug-ins, AdMob (GoogleMobileAds) and nend (NendUnityPlugin): no ad
-// service is reached; each call that would show or hide an ad is printed.
+// service is reached; each call that would show, hide or release an ad is printed.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -28,7 +28,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { }
 		public void Show() { Console.WriteLine("[ad] AdMob banner shown at the " + m_Position); }
 		public void Hide() { Console.WriteLine("[ad] AdMob banner hidden at the " + m_Position); }
-		public void Destroy() { }
+		public void Destroy() { Console.WriteLine("[ad] AdMob banner at the " + m_Position + " released"); }
 	}
 
 	public class InterstitialAd
@@ -43,7 +43,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { m_bLoaded = true; }
 		public bool IsLoaded() { return m_bLoaded; }
 		public void Show() { Console.WriteLine("[ad] AdMob interstitial shown"); }
-		public void Destroy() { }
+		public void Destroy() { Console.WriteLine("[ad] AdMob interstitial released"); }
 	}
 }
 

@@ -110,10 +110,13 @@ public class JobTests
 		using Play play = new Play();
 		play.ToMenu();
 		play.Run();
-		for (int i = 0; i < 30 && !Play.Visible("ImageLabelGameFever"); i++) {
-			play.FlickAt(0);
-			play.Do("wait 0.1");
+		void ToFever() {
+			for (int i = 0; i < 30 && !Play.Visible("ImageLabelGameFever"); i++) {
+				play.FlickAt(0);
+				play.Do("wait 0.1");
+			}
 		}
+		ToFever();
 		Assert.Contains("[sound] plays BGM_FEVER (looping)", play.Output);
 		Assert.True(Play.Get<ParticleSystem>("CharacterFeverEffect").isPlaying);
 		Assert.Equal(GARNETORTap.MODE.TAP_AND_FLICK, GARNETORTap.Instance.TapMode);
@@ -125,6 +128,12 @@ public class JobTests
 		Assert.False(Play.Visible("ImageLabelGameFever"));
 		Assert.EndsWith("[sound] plays BGM_GAME (looping)", play.Output.Split('\n').Last(l => l.Contains("plays BGM")));
 		Assert.Equal(GARNETORTap.MODE.FLICK, GARNETORTap.Instance.TapMode);
+		// A retry from the pause screen during fever starts a normal run.
+		ToFever();
+		play.Do("click ButtonGamePause", "click ButtonPauseRetry", "wait 0.3");
+		Assert.False(Play.Visible("ImageLabelGameIntensiveLine"));
+		Assert.False(Play.Get<ParticleSystem>("CharacterFeverEffect").isPlaying);
+		Assert.Equal("10m/s", Play.Get<Text>("TextGameSpeed").text);
 	}
 
 	[Theory]
@@ -196,7 +205,10 @@ public class JobTests
 		play.Lose();
 		play.Do("wait 4.3", "click ButtonResultMenu", "wait 0.5");
 		Assert.StartsWith("screens: Menu, MenuRecord\n", play.Shown);
-		Assert.DoesNotContain("interstitial", play.Output);
+		Assert.DoesNotContain("interstitial shown", play.Output);
+		UnityEngine.Object.Destroy(MNZADManager.Instance);
+		play.Session.Frame();
+		Assert.EndsWith("[ad] AdMob banner at the Top released\n[ad] AdMob banner at the Bottom released\n[ad] AdMob interstitial released\n", play.Output);
 	}
 
 	[Fact]
