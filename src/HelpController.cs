@@ -363,13 +363,13 @@ public class HelpController : GARNETORBaseController
         if (m_ButtonHelpClose.scriptButton.pushed == true)
         {
             m_ButtonHelpClose.scriptButton.pushed = false;
-            GARNETORSoundManager.Instance.PlaySE(1);
+            GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
             hide();
         }
         if (m_PanelFade.scriptButton.pushed == true)
         {
             m_PanelFade.scriptButton.pushed = false;
-            GARNETORSoundManager.Instance.PlaySE(1);
+            GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
             hide();
         }
 

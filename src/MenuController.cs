@@ -79,7 +79,7 @@ public class MenuController : GARNETORBaseController {
 	}
 
 	public void show(){
-		GARNETORSoundManager.Instance.PlayBGM(0);
+		GARNETORSoundManager.Instance.PlayBGM(Common.BGM_MENU);
 
 		// Coming from the splash screen, only the white fade-in plays. The base show and flag
 		// clearing run on the other path.
@@ -112,23 +112,23 @@ public class MenuController : GARNETORBaseController {
 		if (m_bShowing) {
 			if (m_ButtonStart.scriptButton.pushed) {
 				m_ButtonStart.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(12);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_START_ORE);
 				ORDGameController.Instance.changeCharacter(ORDGameController.KIND_OF_CAST.ORE);
 				MainManager.Instance.changeState(MainManager.STATE.GAME);
 			}
 			else if (m_ButtonRank.scriptButton.pushed) {
 				m_ButtonRank.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				MNZADManager.Instance.showGamers();
 			}
 			else if (m_ButtonHelp.scriptButton.pushed) {
 				m_ButtonHelp.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				HelpController.Instance.show();
 			}
 			else if (m_ButtonApps.scriptButton.pushed) {
 				m_ButtonApps.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				WebViewController.Instance.show("http://apps.example/moreApps/index.php");
 			}
 		}

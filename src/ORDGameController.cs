@@ -429,7 +429,7 @@ public class ORDGameController : GARNETORBaseController
 			|| m_State == STATE.GAME) {
 			if (m_ButtonGamePause.scriptButton.pushed) {
 				m_ButtonGamePause.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				PauseController.Instance.show();
 
 				pushAnyButton = true;
@@ -495,7 +495,7 @@ public class ORDGameController : GARNETORBaseController
 		m_Cast[m_nNowCast].scriptStateMachine.setSpeed(1.0f);
 		ORDRotateBG.Instance.setSpeed(20.0f);
 
-		GARNETORSoundManager.Instance.PlayBGM(1);
+		GARNETORSoundManager.Instance.PlayBGM(Common.BGM_GAME);
 		GARNETORTap.Instance.TapMode = GARNETORTap.MODE.FLICK;
 
 		GARNETORCameraManager.Instance.setFov(m_Cast[m_nNowCast].fov);
@@ -590,7 +590,7 @@ public class ORDGameController : GARNETORBaseController
 				_prepareGame();
 
 				GARNETORSoundManager.Instance.StopBGM();
-				GARNETORSoundManager.Instance.PlayBGM(1);
+				GARNETORSoundManager.Instance.PlayBGM(Common.BGM_GAME);
 				GARNETORTap.Instance.TapMode = GARNETORTap.MODE.FLICK;
 				m_ImageLabelGameFever.obj.SetActive(false);
 				m_ImageLabelGameTarget.obj.SetActive(true);
@@ -655,7 +655,7 @@ public class ORDGameController : GARNETORBaseController
 
 			float r = UnityEngine.Random.value * 100.0f;
 			if (r < 1.0f) {
-				GARNETORSoundManager.Instance.PlaySE(16 + m_nNowCast);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_RUN_ORE + m_nNowCast);
 			}
 
 			int nextIconNo = m_Game.nowDispIconNo + 1;
@@ -762,7 +762,7 @@ public class ORDGameController : GARNETORBaseController
 				_prepareGame();
 
 				GARNETORSoundManager.Instance.StopBGM();
-				GARNETORSoundManager.Instance.PlayBGM(2);
+				GARNETORSoundManager.Instance.PlayBGM(Common.BGM_FEVER);
 
 				CharcterFeverEffect.Play();
 				FeverEffect.Play();
@@ -815,7 +815,7 @@ public class ORDGameController : GARNETORBaseController
 						+0 16 32 48 64 68 72 76 80 88 96+88 96+96 104+
 						*/
 						float marker = 16.0f;
-						GARNETORSoundManager.Instance.PlaySE(6);
+						GARNETORSoundManager.Instance.PlaySE(Common.SE_HIT);
 						// Bands with marker 16: S below 16, A below 48, B below 96, C otherwise;
 						// only S and A add to the combo, B and C reset it.
 						if (distance < marker) {
@@ -825,7 +825,7 @@ public class ORDGameController : GARNETORBaseController
 							
 							m_Player.nCombo += 1;
 							_showCombo(m_Game.icon[m_Game.nowIconNo].TapIcon.rectTransform.localPosition);
-							GARNETORSoundManager.Instance.PlaySE(3);
+							GARNETORSoundManager.Instance.PlaySE(Common.SE_COMBO);
 
 							succeed = true;
 						} else if (distance < marker * 3.0f) {
@@ -835,7 +835,7 @@ public class ORDGameController : GARNETORBaseController
 							
 							m_Player.nCombo += 1;
 							_showCombo(m_Game.icon[m_Game.nowIconNo].TapIcon.rectTransform.localPosition);
-							GARNETORSoundManager.Instance.PlaySE(3);
+							GARNETORSoundManager.Instance.PlaySE(Common.SE_COMBO);
 
 							succeed = true;
 						} else if (distance < marker * 6.0f) {
@@ -1001,7 +1001,7 @@ public class ORDGameController : GARNETORBaseController
 			m_nAddMileageNo = 0;
 		}
 
-		GARNETORSoundManager.Instance.PlaySE(7);
+		GARNETORSoundManager.Instance.PlaySE(Common.SE_FEVER);
 	}
 
 	/// <summary>
@@ -1138,7 +1138,7 @@ public class ORDGameController : GARNETORBaseController
 
 		GARNETORJitterMotion.Instance.finish();
 
-		GARNETORSoundManager.Instance.PlaySE(8+m_nNowCast);
+		GARNETORSoundManager.Instance.PlaySE(Common.SE_MISS_ORE+m_nNowCast);
 		GARNETORSoundManager.Instance.StopBGM();
 
 		// Scores and titles use the whole-metre truncation of the mileage throughout.
@@ -1150,7 +1150,7 @@ public class ORDGameController : GARNETORBaseController
 		if (!SaveDataManager.Instance.gotAImagawasan
 			&& (int)m_Player.nMileage > 2000) {
 			SaveDataManager.Instance.gotAImagawasan = true;
-			GARNETORSoundManager.Instance.PlaySE(21);
+			GARNETORSoundManager.Instance.PlaySE(Common.SE_GET);
 		}
 
 		// m_bPlayCheer stays set until the results switch, so the cheer plays only when
@@ -1206,7 +1206,7 @@ public class ORDGameController : GARNETORBaseController
 				
 				if (m_bPlayCheer) {
 					m_bPlayCheer = false;
-					GARNETORSoundManager.Instance.PlaySE(20);
+					GARNETORSoundManager.Instance.PlaySE(Common.SE_CHEER);
 				}
 				MainManager.Instance.changeState(MainManager.STATE.RESULT);
 				

@@ -153,16 +153,16 @@ public class PauseController : GARNETORBaseController
 			// first, so time is running again before the state change or retry.
 			if (m_ButtonClose.scriptButton.pushed) {
 				m_ButtonClose.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				hide();
 			}else if (m_ButtonMenu.scriptButton.pushed) {
 				m_ButtonMenu.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				hide();
 				MainManager.Instance.changeState(MainManager.STATE.MENU);
 			}else if (m_ButtonRetry.scriptButton.pushed) {
 				m_ButtonRetry.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				hide();
 				ORDGameController.Instance.retry();
 			}
@@ -173,7 +173,7 @@ public class PauseController : GARNETORBaseController
 			// once.
 			if (m_ButtonFacebook.scriptButton.pushed) {
 				m_ButtonFacebook.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				SocialConnector.Share(Common.Instance.SNS_MESSAGE(), "http://apps.example/index.php", _getImagePath());
 				if (!SaveDataManager.Instance.gotAUnityChan) {
 					Invoke ("_getUnityChan", 30);
@@ -182,7 +182,7 @@ public class PauseController : GARNETORBaseController
 			}
 			if (m_ButtonTwitter.scriptButton.pushed) {
 				m_ButtonTwitter.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				SocialConnector.Share(Common.Instance.SNS_MESSAGE(), "http://apps.example/index.php", _getImagePath());
 				if (!SaveDataManager.Instance.gotAUnityChan) {
 					Invoke ("_getUnityChan", 30);
@@ -191,7 +191,7 @@ public class PauseController : GARNETORBaseController
 			}
 			if (m_ButtonLine.scriptButton.pushed) {
 				m_ButtonLine.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				SocialConnector.Share(Common.Instance.SNS_MESSAGE(), "http://apps.example/index.php", _getImagePath());
 				if (!SaveDataManager.Instance.gotAUnityChan) {
 					Invoke ("_getUnityChan", 30);
@@ -201,7 +201,7 @@ public class PauseController : GARNETORBaseController
 			
 			if (m_ButtonReview.scriptButton.pushed) {
 				m_ButtonReview.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				Application.OpenURL(Common.Instance.URL_MARKET());
 				if (!SaveDataManager.Instance.gotAChichimo) {
 					Invoke ("_getChichimo", 30);
@@ -225,7 +225,7 @@ public class PauseController : GARNETORBaseController
 	/// </summary>
 	void _getUnityChan() {
 		if (!SaveDataManager.Instance.gotAUnityChan) {
-			GARNETORSoundManager.Instance.PlaySE(21);
+			GARNETORSoundManager.Instance.PlaySE(Common.SE_GET);
 			SaveDataManager.Instance.gotAUnityChan = true;
 			SaveDataManager.Instance.save();
 		}
@@ -237,7 +237,7 @@ public class PauseController : GARNETORBaseController
 	void _getChichimo() {
 		if (!SaveDataManager.Instance.gotAChichimo) {
 			Invoke ("_getChichimo", 30);
-			GARNETORSoundManager.Instance.PlaySE(21);
+			GARNETORSoundManager.Instance.PlaySE(Common.SE_GET);
 			SaveDataManager.Instance.gotAChichimo = true;
 			SaveDataManager.Instance.save();
 		}

@@ -141,25 +141,25 @@ public class ResultController : GARNETORBaseController
 			// screen is up to the state change in MainManager.
 			if (m_ButtonRetry.scriptButton.pushed) {
 				m_ButtonRetry.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				MainManager.Instance.changeState(MainManager.STATE.GAME);
 			}
 			
 			if (m_ButtonMenu.scriptButton.pushed) {
 				m_ButtonMenu.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				MainManager.Instance.changeState(MainManager.STATE.MENU);
 			}
 
 			if (m_ButtonRank.scriptButton.pushed) {
 				m_ButtonRank.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				MNZADManager.Instance.showGamers();
 			}
 
 			if (m_ButtonFacebook.scriptButton.pushed) {
 				m_ButtonFacebook.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				// The 30-second Invoke delay uses scaled time. The callback checks the flag, so
 				// repeated presses grant the reward once.
 				SocialConnector.Share(Common.Instance.SNS_MESSAGE(), "http://games.example/ore/#dash", _getImagePath());
@@ -170,7 +170,7 @@ public class ResultController : GARNETORBaseController
 			}
 			if (m_ButtonTwitter.scriptButton.pushed) {
 				m_ButtonTwitter.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				SocialConnector.Share(Common.Instance.SNS_MESSAGE(), "http://games.example/ore/#dash", _getImagePath());
 				if (!SaveDataManager.Instance.gotAUnityChan) {
 					Invoke ("_getUnityChan", 30);
@@ -179,7 +179,7 @@ public class ResultController : GARNETORBaseController
 			}
 			if (m_ButtonLine.scriptButton.pushed) {
 				m_ButtonLine.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				SocialConnector.Share(Common.Instance.SNS_MESSAGE(), "http://games.example/ore/#dash", _getImagePath());
 				if (!SaveDataManager.Instance.gotAUnityChan) {
 					Invoke ("_getUnityChan", 30);
@@ -189,7 +189,7 @@ public class ResultController : GARNETORBaseController
 
 			if (m_ButtonReview.scriptButton.pushed) {
 				m_ButtonReview.scriptButton.pushed = false;
-				GARNETORSoundManager.Instance.PlaySE(1);
+				GARNETORSoundManager.Instance.PlaySE(Common.SE_PUSH_BUTTON);
 				Application.OpenURL(Common.Instance.URL_MARKET());
 				if (!SaveDataManager.Instance.gotAChichimo) {
 					Invoke ("_getChichimo", 30);
@@ -209,7 +209,7 @@ public class ResultController : GARNETORBaseController
 	/// </summary>
 	void _getUnityChan() {
 		if (!SaveDataManager.Instance.gotAUnityChan) {
-			GARNETORSoundManager.Instance.PlaySE(21);
+			GARNETORSoundManager.Instance.PlaySE(Common.SE_GET);
 			SaveDataManager.Instance.gotAUnityChan = true;
 			SaveDataManager.Instance.save();
 		}
@@ -221,7 +221,7 @@ public class ResultController : GARNETORBaseController
 	void _getChichimo() {
 		if (!SaveDataManager.Instance.gotAChichimo) {
 			Invoke ("_getChichimo", 30);
-			GARNETORSoundManager.Instance.PlaySE(21);
+			GARNETORSoundManager.Instance.PlaySE(Common.SE_GET);
 			SaveDataManager.Instance.gotAChichimo = true;
 			SaveDataManager.Instance.save();
 		}

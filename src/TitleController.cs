@@ -68,7 +68,7 @@ public class TitleController : GARNETORBaseController
 
 		if (m_ButtonChichimo.scriptButton.pushed) {
 			m_ButtonChichimo.scriptButton.pushed = false;
-			GARNETORSoundManager.Instance.PlaySE(0);
+			GARNETORSoundManager.Instance.PlaySE(Common.SE_TITLE_CHEE);
 		}
 	}
 
