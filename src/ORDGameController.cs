@@ -66,7 +66,7 @@ public class ORDGameController : GARNETORBaseController
 		public float menuCamRotX;
 	}
 	
-	private StructCast[] m_Cast = new StructCast[(int)(int)KIND_OF_CAST.NUM];
+	private StructCast[] m_Cast = new StructCast[(int)KIND_OF_CAST.NUM];
 	public ParticleSystem CharcterFeverEffect;
 	public ParticleSystem FeverEffect;
 	
@@ -390,10 +390,10 @@ public class ORDGameController : GARNETORBaseController
 		m_Cast[m_nNowCast].scriptStateMachine.setSpeed(1.0f);
 
 		if (state == ORDCastStateMachine.STATE.WALK) {
-			m_RollingSpeed = 3.0f;
+			m_RollingSpeed = Common.GROUND_ROLL_SPEED_WALK;
 			ORDRotateBG.Instance.setSpeed(m_RollingSpeed);
 		} else if (state == ORDCastStateMachine.STATE.RUN) {
-			m_RollingSpeed = 20.0f;
+			m_RollingSpeed = Common.GROUND_ROLL_SPEED_RUN;
 			ORDRotateBG.Instance.setSpeed(m_RollingSpeed);
 		}
 	}
@@ -405,7 +405,7 @@ public class ORDGameController : GARNETORBaseController
 	}
 	
 	private void _resetPlayer() {
-		m_Player.nSpeed = 10.0f;
+		m_Player.nSpeed = Common.PLAYER_SPEED_DEFAULT;
 		m_Player.nDispSpeed = (int)m_Player.nSpeed;
 		m_Player.nLastDispSpeed = m_Player.nDispSpeed;
 		m_Player.nMileage = 0.0;
@@ -483,8 +483,8 @@ public class ORDGameController : GARNETORBaseController
 		
 		_resetPlayer();
 		
-		m_TextGameSpeed.text.text = m_Player.nDispSpeed + "m/s";
-		m_TextGameScore.text.text = 0 + "m";
+		m_TextGameSpeed.text.text = m_Player.nDispSpeed + Common.TEXT_EXT_OF_SPEED;
+		m_TextGameScore.text.text = 0 + Common.TEXT_EXT_OF_MILEAGE;
 		
 		m_Start.nCountDown = 3;
 		m_Start.nCountDownStartTime = Time.time;
@@ -493,7 +493,7 @@ public class ORDGameController : GARNETORBaseController
 
 		changeCastState(ORDCastStateMachine.STATE.RUN);
 		m_Cast[m_nNowCast].scriptStateMachine.setSpeed(1.0f);
-		ORDRotateBG.Instance.setSpeed(20.0f);
+		ORDRotateBG.Instance.setSpeed(Common.GROUND_ROLL_SPEED_RUN);
 
 		GARNETORSoundManager.Instance.PlayBGM(Common.BGM_GAME);
 		GARNETORTap.Instance.TapMode = GARNETORTap.MODE.FLICK;
@@ -582,7 +582,7 @@ public class ORDGameController : GARNETORBaseController
 			GARNETORCameraManager.Instance.lookAt(m_Cast[m_nNowCast].lookAt);
 			GARNETORCameraManager.Instance.rotX(m_Cast[m_nNowCast].feverCamRotX);
 
-			if (Time.time - m_Player.nFeverStartTime > 5.0f) {
+			if (Time.time - m_Player.nFeverStartTime > Common.FEVER_TIME) {
 
 				m_Player.nFeverStartTime = 0.0f;
 				m_Player.nFeverMater = 0.0f;
@@ -608,7 +608,7 @@ public class ORDGameController : GARNETORBaseController
 			} else {
 				// Meter drains linearly from 1 to 0 over the 5 s; at 2 s it is 1 - 2/5 = 0.6, and
 				// the green channel rises as it drains.
-				float now = 1.0f - (Time.time - m_Player.nFeverStartTime) / 5.0f;
+				float now = 1.0f - (Time.time - m_Player.nFeverStartTime) / Common.FEVER_TIME;
 				m_PanelGameMeter.rectTransform.localScale = new Vector3(now, 1.0f, 1.0f);
 				changeImageColor(m_PanelGameMeter, 1.0f, 1.0f - now, 0.0f, 1.0f);
 
@@ -709,7 +709,7 @@ public class ORDGameController : GARNETORBaseController
 					// Icons speed up with distance run: at 500 m the step is (300 + 100) units per
 					// second, at 0 m it is 300.
 					float div = (float)m_Player.nMileage / 5.0f;
-					float addPos = (300.0f + div) * Time.deltaTime;
+					float addPos = (Common.TAP_ICON_SPEED + div) * Time.deltaTime;
 					
 					if (m_Game.icon[i].type == TAP_ICON.UP) {
 						pos.y -= addPos;
@@ -900,10 +900,10 @@ public class ORDGameController : GARNETORBaseController
 		}
 		
 		// Speed is 10 plus one per combo; a 15 combo runs at 25 m/s.
-		m_Player.nSpeed = 10.0f + m_Player.nCombo * 1.0f;
+		m_Player.nSpeed = Common.PLAYER_SPEED_DEFAULT + m_Player.nCombo * Common.PLAYER_SPEED_ADD;
 		m_Player.nDispSpeed = (int)m_Player.nSpeed;
 		if (m_Player.nDispSpeed != m_Player.nLastDispSpeed) {
-			m_TextGameSpeed.text.text = m_Player.nDispSpeed + "m/s";
+			m_TextGameSpeed.text.text = m_Player.nDispSpeed + Common.TEXT_EXT_OF_SPEED;
 			m_Player.nLastDispSpeed = m_Player.nDispSpeed;
 		}
 
@@ -914,11 +914,11 @@ public class ORDGameController : GARNETORBaseController
 			speed *= 2.0f;
 		}
 		m_Cast[m_nNowCast].scriptStateMachine.setSpeed(speed);
-		m_RollingSpeed = 20.0f + m_Player.nSpeed;
+		m_RollingSpeed = Common.GROUND_ROLL_SPEED_RUN + m_Player.nSpeed;
 		ORDRotateBG.Instance.setSpeed(m_RollingSpeed);
 
 		m_Player.nMileage += (m_Player.nSpeed * Time.deltaTime);
-		m_TextGameScore.text.text = (int)m_Player.nMileage + "m";
+		m_TextGameScore.text.text = (int)m_Player.nMileage + Common.TEXT_EXT_OF_MILEAGE;
 
 		float nowOverMileage = 100.0f;
 		// Once more than 100 m has passed since the last notice, the banner shows the distance
@@ -927,11 +927,11 @@ public class ORDGameController : GARNETORBaseController
 		if (m_Player.nMileage - m_Player.nLastOverMileage > nowOverMileage) {
 			int mile = (int)m_Player.nMileage / 100 * 100;
 			if (GARNETORCommon.Instance.LOCALIZATION() == SystemLanguage.Japanese) {
-				m_TextGameOver.text.text = "" + mile + "m突破";
+				m_TextGameOver.text.text = "" + mile + Common.TEXT_EXT_OF_MILEAGE + Common.TEXT_OVER_JP;
 			} else if (GARNETORCommon.Instance.LOCALIZATION() == SystemLanguage.Chinese) {
-				m_TextGameOver.text.text = "" + mile + "m突破";
+				m_TextGameOver.text.text = "" + mile + Common.TEXT_EXT_OF_MILEAGE + Common.TEXT_OVER_CH;
 			}else {
-				m_TextGameOver.text.text = "Clear" + mile + "m";
+				m_TextGameOver.text.text = Common.TEXT_OVER_EN + mile + Common.TEXT_EXT_OF_MILEAGE;
 			}
 
 			GARNETORFadeAndScaleUIImage scriptScale = m_TextGameOver.obj.GetComponent<GARNETORFadeAndScaleUIImage>();
@@ -964,7 +964,7 @@ public class ORDGameController : GARNETORBaseController
 	}
 
 	private void _feverProc() {
-		m_Player.nMileage += 5.0;
+		m_Player.nMileage += Common.FEVER_ADD_MILEAGE;
 		
 		// This first position is overwritten straight after; only the screen-centred,
 		// aspect-scaled tap position below is used.
@@ -1178,7 +1178,7 @@ public class ORDGameController : GARNETORBaseController
 
 		// Input is ignored for the first second after game over; then the skip hint blinks every
 		// 0.5 s and the results open on tap or after 4 s.
-		if (Time.time - m_nFinishStartTime > 1.0f) {
+		if (Time.time - m_nFinishStartTime > Common.GAMEOVER_FIXED_TIME) {
 			if (!m_bDispFinish) {
 				m_bDispFinish = true;
 				
