@@ -61,7 +61,7 @@ public class MNZADManager: MonoBehaviour
 		Debug.Log ("init appc");
 
 		m_AppCCloud = new AppCCloud ()
-			.SetMK_iOS ("YOUR_APPC_MEDIA_KEY")
+			.SetMK_iOS (Common.APPC_MEDIA_KEY)
 			.On (AppCCloud.API.Gamers)
 			.On (AppCCloud.API.Notification)
 			.Start ();
@@ -165,7 +165,7 @@ public class MNZADManager: MonoBehaviour
 	{
 		if (GARNETORCommon.Instance.LOCALIZATION_JAPANESE()) 
 		{
-			NendAdInterstitial.Instance.Load("YOUR_NEND_API_KEY", "YOUR_NEND_SPOT_ID");
+			NendAdInterstitial.Instance.Load(Common.AD_NEND_API_KEY, Common.AD_NEND_SPOT_ID);
 
 			// READY is set only by OnFinishLoadInterstitialAd. Each call adds these handlers
 			// again, and each handler just assigns a fixed state.
@@ -183,7 +183,7 @@ public class MNZADManager: MonoBehaviour
 				m_InterstitialAdMob.Destroy();
 			}
 
-			m_InterstitialAdMob = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+			m_InterstitialAdMob = new InterstitialAd(Common.AD_ADMOB_INTERSTITIAL_UNIT_ID);
 			AdRequest request = new AdRequest.Builder().Build();
 			m_InterstitialAdMob.LoadAd(request);
 

@@ -24,7 +24,7 @@ public class SaveDataManager : MonoBehaviour
 	protected bool 	m_bGotChichimo;
 	protected bool 	m_bGotUnityChan;
 	protected bool 	m_bGotImagawasan;
-	int m_nVerM = 1;
+	int m_nVerM = Common.VER_MAJOR;
 	int m_nVerm;
 	int m_nVerr;
 	int m_nTotalPlayTime;
@@ -52,9 +52,9 @@ public class SaveDataManager : MonoBehaviour
     /// </summary>
     void Awake()
     {
-    	m_nVerM = 1;
-    	m_nVerm = 0;
-    	m_nVerr = 0;
+    	m_nVerM = Common.VER_MAJOR;
+    	m_nVerm = Common.VER_MINOR;
+    	m_nVerr = Common.VER_RELEASE;
     	_load();
     }
 
