@@ -22,7 +22,7 @@ public class HelpSpriteSetter : MonoBehaviour
 
         // Four 472x512 pages cut from a 1024x1024 texture in a 2x2 grid: columns at x 0 and 472,
         // rows at y 0 and 511. Each sprite's pivot is its bottom-left corner.
-        Vector2 vecTexSize = new Vector2(1024, 1024);
+        Vector2 vecTexSize = new Vector2(Common.TEXTURE_HELP_SIZE, Common.TEXTURE_HELP_SIZE);
 
         m_ImageHelpP1.GetComponent<Image>().sprite = Sprite.Create(Common.Instance.helpTex, GARNETORCommon.makeSpriteRect(vecTexSize, new Rect(0, 0, 472, 512)), Vector2.zero);
         m_ImageHelpP2.GetComponent<Image>().sprite = Sprite.Create(Common.Instance.helpTex, GARNETORCommon.makeSpriteRect(vecTexSize, new Rect(472, 0, 472, 512)), Vector2.zero);

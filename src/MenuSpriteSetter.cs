@@ -20,7 +20,7 @@ public class MenuSpriteSetter : MonoBehaviour
 		m_ButtonApps = gameObject.transform.FindChild("ButtonApps").gameObject;
 		// Rects are pixel regions of the 1024x1024 atlas. Start uses the bottom band 99 px tall,
 		// and the other three sit side by side above it, 78 px tall.
-		Vector2 texSize = new Vector2(1024,1024);
+		Vector2 texSize = new Vector2(Common.TEXTURE_GUI_SIZE,Common.TEXTURE_GUI_SIZE);
 		// A pivot of Vector2.zero places each sprite's origin at its bottom-left corner.
 		m_ButtonStart.GetComponent<UnityEngine.UI.Image>().sprite = Sprite.Create(Common.Instance.guiTex,GARNETORCommon.makeSpriteRect(texSize,new Rect(0,0,312,99)),Vector2.zero);
 		m_ButtonRank.GetComponent<UnityEngine.UI.Image>().sprite = Sprite.Create(Common.Instance.guiTex,GARNETORCommon.makeSpriteRect(texSize,new Rect(0,99,185,78)),Vector2.zero);

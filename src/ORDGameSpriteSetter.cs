@@ -38,7 +38,7 @@ public class ORDGameSpriteSetter : MonoBehaviour {
 
  	 	// All rects below are pixel coordinates on the one 1024x1024 GUI sheet; if the texture
  	 	// size changes, this value and every rect must change with it.
- 	 	Vector2 spriteSheetSize = new Vector2(1024f, 1024f);
+ 	 	Vector2 spriteSheetSize = new Vector2(Common.TEXTURE_GUI_SIZE, Common.TEXTURE_GUI_SIZE);
  		 // Each call builds a new Sprite from a rect of the shared texture with its pivot at the
  		 // bottom-left (Vector2.zero), so layout offsets assume that corner.
  		 this.m_ImageLabelGameKeepATap.GetComponent<Image>().sprite = Sprite.Create(Common.Instance.guiTex, GARNETORCommon.makeSpriteRect(spriteSheetSize, new Rect(   0f, 477f,  595f,   53f)), Vector2.zero);

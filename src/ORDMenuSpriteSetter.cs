@@ -20,7 +20,7 @@ public class ORDMenuSpriteSetter : MonoBehaviour {
 		
 	 	// Rects are pixels on the shared 1024x1024 sheet; changing the sheet size means changing
 	 	// every rect.
-	 	Vector2 spriteSheetSize = new Vector2(1024f, 1024f);
+	 	Vector2 spriteSheetSize = new Vector2(Common.TEXTURE_GUI_SIZE, Common.TEXTURE_GUI_SIZE);
 		 // The three character buttons share a 139x98 cell size, so they lay out alike.
 		 this.m_ButtonUnityChan.GetComponent<Image>().sprite = Sprite.Create(Common.Instance.guiTex, GARNETORCommon.makeSpriteRect(spriteSheetSize, new Rect( 311f,   0f,  139f,   98f)), Vector2.zero);
 		 this.m_ButtonChichimo.GetComponent<Image>().sprite = Sprite.Create(Common.Instance.guiTex, GARNETORCommon.makeSpriteRect(spriteSheetSize, new Rect( 450f,   0f,  139f,   98f)), Vector2.zero);

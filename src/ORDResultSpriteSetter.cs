@@ -16,7 +16,7 @@ public class ORDResultSpriteSetter : MonoBehaviour {
 		 this.m_ImageLabelHeaderTitle = this.gameObject.transform.FindChild("ImageLabelResultORDHeaderTitle").gameObject;
 		 this.m_ImageLabelFooterTitle = this.gameObject.transform.FindChild("ImageLabelResultORDFooterTitle").gameObject;
 		
-	 	Vector2 spriteSheetSize = new Vector2(1024f, 1024f);
+	 	Vector2 spriteSheetSize = new Vector2(Common.TEXTURE_GUI_SIZE, Common.TEXTURE_GUI_SIZE);
 		 // Rects are pixels on the shared 1024x1024 GUI sheet, with each sprite's pivot at
 		 // bottom-left.
 		 this.m_ImageLabelMileage.GetComponent<Image>().sprite = Sprite.Create(Common.Instance.guiTex, GARNETORCommon.makeSpriteRect(spriteSheetSize, new Rect( 588f,   0f,  142f,   47f)), Vector2.zero);

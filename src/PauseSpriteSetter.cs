@@ -35,7 +35,7 @@ public class PauseSpriteSetter : MonoBehaviour
 		
 		// Rects are pixel areas in a 1024 x 1024 space handed to makeSpriteRect together with the
 		// GUI texture.
-		Vector2 imageSize = new Vector2(1024, 1024);
+		Vector2 imageSize = new Vector2(Common.TEXTURE_GUI_SIZE, Common.TEXTURE_GUI_SIZE);
 		// A pivot of Vector2.zero puts each sprite's pivot at its bottom-left corner. Every Awake
 		// creates new Sprite objects.
 		m_LabelPause.GetComponent<UnityEngine.UI.Image>().sprite = Sprite.Create(Common.Instance.guiTex, GARNETORCommon.makeSpriteRect(imageSize,new Rect(782, 329, 208, 69)), Vector2.zero);

@@ -30,7 +30,7 @@ public class ResultSpriteSetter : MonoBehaviour
 		m_LabelReview = gameObject.transform.FindChild("ImageLabelResultReview").gameObject;
 
 		// Rects are pixel areas in a 1024 x 1024 space.
-		Vector2 imageSize = new Vector2(1024, 1024);
+		Vector2 imageSize = new Vector2(Common.TEXTURE_GUI_SIZE, Common.TEXTURE_GUI_SIZE);
 		m_ButtonRetry.GetComponent<UnityEngine.UI.Image>().sprite = Sprite.Create(Common.Instance.guiTex, GARNETORCommon.makeSpriteRect(imageSize,new Rect(551, 99, 185, 79)), Vector2.zero);
 		// Rank, retry and menu share one row of the atlas at y 99, each 185 x 79 pixels, at x 0,
 		// 551 and 734.
