@@ -57,10 +57,10 @@ public class GARNETORTimer : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{	
-		double m_nOldSec = m_nSec;
+		double nOldSec = m_nSec;
 		
 		m_nSec = (DateTime.Now - m_nStartTime).TotalSeconds;
-		m_nDeltaTime = m_nSec - m_nOldSec;
+		m_nDeltaTime = m_nSec - nOldSec;
 	}
 	
 	/// <summary>
@@ -68,10 +68,10 @@ public class GARNETORTimer : MonoBehaviour {
 	/// span.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus) {
-		double m_nOldSec = m_nSec;
+		double nOldSec = m_nSec;
 		
 		m_nSec = (DateTime.Now - m_nStartTime).TotalSeconds;
-		m_nDeltaTime = m_nSec - m_nOldSec;
+		m_nDeltaTime = m_nSec - nOldSec;
 	}
 
 	

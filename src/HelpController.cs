@@ -27,10 +27,6 @@ public class HelpController : GARNETORBaseController
 
     private Vector3 m_HelpOriginalPos;
 
-    public HelpController()
-    {
-    }
-
     public static HelpController Instance
     {
         get

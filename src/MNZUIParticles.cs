@@ -155,7 +155,7 @@ public class MNZUIParticles : MonoBehaviour
 				this.gameObject.SetActive(m_bActive);
 			}
 			else {
-				alpha = (float)(((double)GARNETORTimer.Instance.sec - m_nFadeStartTime) / (double)FADE_TIME);
+				alpha = (float)((GARNETORTimer.Instance.sec - m_nFadeStartTime) / FADE_TIME);
 			}
 
 		}

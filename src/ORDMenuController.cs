@@ -219,7 +219,7 @@ public class ORDMenuController : GARNETORBaseController
 
 	protected static ORDMenuController instance;
 
-	public new static ORDMenuController Instance {
+	public static ORDMenuController Instance {
 		get {
 			if (instance == null) {
 				instance = (ORDMenuController)FindObjectOfType (typeof(ORDMenuController));

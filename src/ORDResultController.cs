@@ -119,7 +119,7 @@ public class ORDResultController : GARNETORBaseController
 
 	protected static ORDResultController instance;
 
-	public new static ORDResultController Instance {
+	public static ORDResultController Instance {
 		get {
 			if (instance == null) {
 				instance = (ORDResultController)FindObjectOfType (typeof(ORDResultController));

@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.Security.Cryptography;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Marker attribute only; the type argument is accepted and discarded.
@@ -44,10 +42,6 @@ public class ORDScrollBG : MonoBehaviour
     private float m_nMaxPos = 100.0f;
 
     private float m_nSpeed = 1.0f;
-
-    public ORDScrollBG()
-    {
-    }
 
     public static ORDScrollBG Instance
     {

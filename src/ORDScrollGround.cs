@@ -10,10 +10,6 @@ public class ORDScrollGround : MonoBehaviour
 
     private float m_nMaxPos = 100.0f;
 
-    public ORDScrollGround()
-    {
-    }
-
     private float m_nSpeed = 1.0f;
 
     public static ORDScrollGround Instance

@@ -1,5 +1,5 @@
-// Stand-in for the engine's UI and image effects (UnityEngine.UI, UnityStandardAssets.ImageEffects,
-// UnityEngine.Rendering): plain components that keep what the scripts set; nothing is drawn.
+// Stand-in for the engine's UI and image effects (UnityEngine.UI, UnityStandardAssets.ImageEffects):
+// plain components that keep what the scripts set; nothing is drawn.
 namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
@@ -21,10 +21,4 @@ namespace UnityEngine.UI
 namespace UnityStandardAssets.ImageEffects
 {
 	public class DepthOfFieldDeprecated : UnityEngine.Behaviour { }
-}
-
-// ORDScrollBG names this namespace; a namespace reaches another assembly only with a type in it.
-namespace UnityEngine.Rendering
-{
-	public enum ShadowCastingMode { Off, On }
 }
