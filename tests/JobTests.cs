@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test for each job in JOBS.md, played through the player's scene as a player would.
+// One test for each job the game offers, played through the player's scene as a player would.
 public class JobTests
 {
 	[Fact]
